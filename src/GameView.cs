@@ -194,9 +194,8 @@ public class GameView : MonoBehaviour
                 // 125.4 seconds left shows "02:05"; from 600 seconds up the leading zero is
                 // dropped.
                 float count = (WC.TimeGiven - WC.timeKeeper) > 0 ? (WC.TimeGiven - WC.timeKeeper) : 0;
-                // "n0" rounds rather than truncates, so the seconds part can show 60 for values
-                // just under a whole minute.
-                TimeLabel.text = (count >= 600 ? string.Empty : "0") + ((int)count / 60).ToString("n0") + ":" + (count % 60 < 10 ? "0" : string.Empty) + (count % 60).ToString("n0");
+                // The seconds shown are the whole seconds left: 59.6 shows "00:59".
+                TimeLabel.text = (count >= 600 ? string.Empty : "0") + ((int)count / 60).ToString("n0") + ":" + (count % 60 < 10 ? "0" : string.Empty) + ((int)count % 60).ToString();
             }
 
             if (WC.isClearShadedGame)

@@ -62,9 +62,8 @@ public class MenuView : MonoBehaviour {
 		LevelsScreen.SetActive(screen == ScreenType.Levels);
 		if(screen == ScreenType.Levels)	
 		{
-			// Only maps 1 to 5 have a detail panel here. DetailMaps needs at least 5 entries, and
-			// an opened map above 5 leaves every panel hidden.
-			for(int i=1;i<=5;++i)
+			// Shows the opened map's detail panel alone.
+			for(int i=1;i<=DetailMaps.Length;++i)
 			{
 				DetailMaps[i-1].SetActive(OpendedMap == i);
 			}
