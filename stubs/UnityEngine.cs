@@ -113,13 +113,11 @@ namespace UnityEngine
 
 	public static class Engine
 	{
-		public const float Step = 0.1f;
+		const float Step = 0.1f;
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		static readonly Dictionary<IEnumerator, float> routines = new Dictionary<IEnumerator, float>();
+		static readonly Dictionary<IEnumerator, int> routines = new Dictionary<IEnumerator, int>();
 		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
-		static int frame;
-
-		public static float time => frame * Step;
+		static int frame; // the clock, in frames of Step seconds
 
 		// The scene a script asked for with Application.LoadLevel; the host loads it and clears this.
 		public static string Requested;
@@ -134,7 +132,7 @@ namespace UnityEngine
 		public static void Run(float seconds)
 		{
 			Frame();
-			for (int n = (int)Math.Round(seconds / Step); n > 0; --n)
+			for (int n = Frames(seconds); n > 0; --n)
 			{
 				frame++;
 				Frame();
@@ -161,13 +159,13 @@ namespace UnityEngine
 				}
 			}
 			foreach (MonoBehaviour b in All<MonoBehaviour>().Where(b => b.started)) b.Call("Update");
-			foreach (IEnumerator r in routines.Where(r => r.Value <= time).Select(r => r.Key).ToList()) Resume(r);
+			foreach (IEnumerator r in routines.Where(r => r.Value <= frame).Select(r => r.Key).ToList()) Resume(r);
 			keys.Clear();
 		}
 
 		internal static void Resume(IEnumerator routine)
 		{
-			if (routine.MoveNext()) routines[routine] = time + ((routine.Current as WaitForSeconds)?.seconds ?? 0);
+			if (routine.MoveNext()) routines[routine] = frame + Frames((routine.Current as WaitForSeconds)?.seconds ?? 0);
 			else routines.Remove(routine);
 		}
 
@@ -178,6 +176,8 @@ namespace UnityEngine
 			objects.Clear();
 			routines.Clear();
 		}
+
+		static int Frames(float seconds) => (int)Math.Round(seconds / Step);
 
 		internal static bool IsDown(KeyCode key) => keys.Contains(key);
 	}
