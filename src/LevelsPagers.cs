@@ -26,7 +26,7 @@ public class LevelsPagers : MonoBehaviour {
 		PageCount = (map.LevelCount/LevelsPerPage) + ((map.LevelCount%LevelsPerPage == 0)? 0 : 1);
 		for(int i=0;i<PageCount;++i)
 		{
-			GameObject obj = GameObject.Instantiate(PagePrefab) as GameObject;
+			GameObject obj = GameObject.Instantiate(PagePrefab);
 			// Page position is set after parenting, so it is relative to this pager.
 			obj.transform.SetParent(this.transform);
 			obj.transform.localPosition = new Vector3(i*1000, 0, 0);
@@ -42,7 +42,7 @@ public class LevelsPagers : MonoBehaviour {
 		Indicators = new Toggle[PageCount];
 		for(int i=0;i<PageCount;++i)
 		{
-			GameObject obj = GameObject.Instantiate(IndicatorPrefab) as GameObject;
+			GameObject obj = GameObject.Instantiate(IndicatorPrefab);
 			obj.transform.SetParent(IndicatorContainer.transform);
 			obj.transform.localScale =  Vector3.one;
 			Toggle toggle = obj.GetComponent<Toggle>();

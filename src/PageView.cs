@@ -19,7 +19,7 @@ public class PageView : MonoBehaviour {
 		glg.constraintCount = ColumnCount;
 		for(int i=FromLevel;i<=ToLevel;++i)
 		{
-			GameObject obj = GameObject.Instantiate(LevelItemPrefab) as GameObject;
+			GameObject obj = GameObject.Instantiate(LevelItemPrefab);
 			LevelItem item = obj.GetComponent<LevelItem>();
 			Level level = new Level(MapIndex, i);
 			item.Level = level;
