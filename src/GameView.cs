@@ -245,10 +245,7 @@ public class GameView : MonoBehaviour
 
             if (WC.isGetTypesGame)
             {
-                int idx = 0;
-                // i counts every index visited, not only goal types, so this walks the same index
-                // range as the setup loop.
-                for (int i = 0; idx < GM.pieceTypes[0].skin.Length && i < GM.NumOfActiveType; ++idx)
+                for (int idx = 0; idx < GM.pieceTypes[0].skin.Length && idx < GM.NumOfActiveType; ++idx)
                 {
                     if (WC.numToGet[idx] > 0)
                     {
@@ -271,7 +268,6 @@ public class GameView : MonoBehaviour
                             }
                         }
                     }
-                    ++i;
                 }
             }
 
