@@ -170,16 +170,16 @@ public class GameView : MonoBehaviour
             {
                 // Clamped at zero so the label never shows a negative count once moves run past
                 // the limit.
-                int num = Mathf.Max(0, WC.allowedMoves - GM.moves);
-                MovesLabel.text = num.ToString();
+                int movesLeft = Mathf.Max(0, WC.allowedMoves - GM.moves);
+                MovesLabel.text = movesLeft.ToString();
             }
             if (WC.isTreasureGame)
             {
-                int num = Mathf.Max(0, WC.numOfTreasures-WC.treasuresCollected);
-                TreasureItem.Label.text = num.ToString();
+                int treasuresLeft = Mathf.Max(0, WC.numOfTreasures-WC.treasuresCollected);
+                TreasureItem.Label.text = treasuresLeft.ToString();
                 // The activeSelf test makes the tick and its tween run only once, on the first
                 // poll that reaches zero.
-                if (num == 0 && TreasureItem.Label.gameObject.activeSelf)
+                if (treasuresLeft == 0 && TreasureItem.Label.gameObject.activeSelf)
                 {
                     TreasureItem.Label.gameObject.SetActive(false);
                     TreasureItem.Tick.gameObject.SetActive(true);
@@ -193,9 +193,9 @@ public class GameView : MonoBehaviour
             {
                 // 125.4 seconds left shows "02:05"; from 600 seconds up the leading zero is
                 // dropped.
-                float count = (WC.TimeGiven - WC.timeKeeper) > 0 ? (WC.TimeGiven - WC.timeKeeper) : 0;
+                float secondsLeft = (WC.TimeGiven - WC.timeKeeper) > 0 ? (WC.TimeGiven - WC.timeKeeper) : 0;
                 // The seconds shown are the whole seconds left: 59.6 shows "00:59".
-                TimeLabel.text = (count >= 600 ? string.Empty : "0") + ((int)count / 60).ToString("n0") + ":" + (count % 60 < 10 ? "0" : string.Empty) + ((int)count % 60).ToString();
+                TimeLabel.text = (secondsLeft >= 600 ? string.Empty : "0") + ((int)secondsLeft / 60).ToString("n0") + ":" + (secondsLeft % 60 < 10 ? "0" : string.Empty) + ((int)secondsLeft % 60).ToString();
             }
 
             if (WC.isClearShadedGame)
@@ -249,8 +249,8 @@ public class GameView : MonoBehaviour
                 {
                     if (WC.numToGet[idx] > 0)
                     {
-                        int temp = Mathf.Max(0, WC.numToGet[idx] - GM.matchCount[idx]);
-                        CollectNumberCandy[idx].text = temp.ToString();
+                        int piecesLeft = Mathf.Max(0, WC.numToGet[idx] - GM.matchCount[idx]);
+                        CollectNumberCandy[idx].text = piecesLeft.ToString();
                         if (!IsCompeletedCollectionCandy[idx])
                         {
                             if (GM.matchCount[idx] >= WC.numToGet[idx])
