@@ -119,8 +119,6 @@ public class GameView : MonoBehaviour
         // The third star sits at 90% of the bar so the bar can still fill past it. Other stars
         // scale to it: milestone3 = 1000, milestone2 = 600 gives 600 / (1000 / 0.9) = 0.54.
         Star3Slider.value = 0.9f;
-        // If these milestone fields are integers, the divisions run in integer arithmetic before
-        // the float is applied.
         Star2Slider.value = WC.scoreMilestone2 / (WC.scoreMilestone3 / Star3Slider.value);
         Star1Slider.value = WC.scoreToReach / (WC.scoreMilestone3 / Star3Slider.value);
 
