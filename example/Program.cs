@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The start: does Unity's part for the scripts in src/. It loads the scenes that they ask for, passes
+/// Does Unity's part for the scripts in src/: it loads the scenes that they ask for, passes
 /// the player's input lines to them, runs frames after each line and prints what the screen shows.
 /// </summary>
 public static class Program

@@ -8,7 +8,7 @@ using static Play;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The jobs of JOBS.md, played through the example as the player types them.
+// What the player does, played through the example as the player types it.
 static class Play
 {
 	public static string Do(params string[] lines)
